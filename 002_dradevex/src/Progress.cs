@@ -1,0 +1,41 @@
+using System;
+
+namespace dradevex{
+using System;
+/// <summary>
+/// Implemented by the host application to show progress that the native engine reports.
+/// </summary>
+public interface IProgressDlg{
+void show();
+void hide();
+void setTitel(string str);
+void setText1(string str);
+/// <summary>
+/// progress_value is measured against max_progress_value, so both must use the same scale.
+/// </summary>
+void setProgress(int progress_value, int max_progress_value);
+}
+public class ProgressDlg : IDisposable{
+public unsafe CProgressDlg* mNative;
+public bool mFree;
+public IProgressDlg mProgressDlg;
+public unsafe ProgressDlg(CProgressDlg* native) {
+mNative=native;
+mFree = false;
+}
+unsafe static ProgressDlg mInstance = null;
+public virtual unsafe void Dispose()
+{
+// Same ownership rule as the other wrappers: release only when mFree is true, then clear the
+// pointer.
+if (mFree){
+CProgressDlg*		m			= this.mNative;
+void*		null_value	= (m != null) ? 	Module.wo(m, 1)		: null;
+this.mNative		= null;
+}
+}
+public void setCallback(IProgressDlg dlg)
+{
+}
+}
+}
