@@ -28,15 +28,15 @@ namespace dradevex
 			}
 
 			/// <summary>
-			/// Both parts must match; NR_ANY and NSR_ANY make the respective part a wildcard.
+			/// Both parts must match; REASON_ANY and SUB_REASON_ANY make the respective part a wildcard.
 			/// </summary>
 			public bool doesFilterMatch(NotifyMessage msg)
 			{
-				if (Reason != NotifyReasons_t.NR_ANY
+				if (Reason != NotifyReasons_t.REASON_ANY
 					&& Reason != msg.getReason())
 				{ return false; }
 
-				if (SubReason != NotifySubReasons_t.NSR_ANY 
+				if (SubReason != NotifySubReasons_t.SUB_REASON_ANY 
 					&& SubReason != msg.getSubReason())
 				{ return false; }
 
@@ -90,8 +90,8 @@ namespace dradevex
 		
 		public int registerCb (NewNotifyMessage cb)
 		{
-			return registerCb(		NotifyReasons_t.NR_ANY, 
-									NotifySubReasons_t.NSR_ANY, cb);
+			return registerCb(		NotifyReasons_t.REASON_ANY, 
+									NotifySubReasons_t.SUB_REASON_ANY, cb);
 		}
 
 		private void Start()

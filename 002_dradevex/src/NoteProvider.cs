@@ -5,7 +5,7 @@ using System;
 namespace music {
 using System;
 
-public class PropertyValidator : IDisposable{
+public partial class PropertyValidator : IDisposable{
 public unsafe CPropertyValidator* mNative;
 
 public bool mFree;
@@ -26,7 +26,7 @@ this.mNative		= null;
 }
 }
 }
-public class PropertyDescriptor : IDisposable{
+public partial class PropertyDescriptor : IDisposable{
 public unsafe CPropertyDescriptor* mNative;
 
 public bool mFree;
@@ -43,7 +43,7 @@ this.mNative		= null;
 }
 }
 }
-public class PropertyDescriptorCollection : IDisposable{
+public partial class PropertyDescriptorCollection : IDisposable{
 public unsafe CPropertyDescriptorCollection* mNative;
 
 public bool mFree;
@@ -89,7 +89,7 @@ public partial class Pattern : Object{
 public unsafe CPattern* mNative;
 public bool mFree;
 }
-public class PatternCollection : IDisposable{
+public partial class PatternCollection : IDisposable{
 public unsafe CPatternCollection* mNative;
 
 public bool mFree;
@@ -111,7 +111,7 @@ public partial class InstrumentMoniker : Object{
 public unsafe CInstrumentMoniker* mNative;
 public bool mFree;
 }
-public class InstrumentCollection : IDisposable{
+public partial class InstrumentCollection : IDisposable{
 public unsafe CInstrumentCollection* mNative;
 
 public bool mFree;

@@ -49,7 +49,7 @@ public enum NotifySubReasons_t{
 		AUDIOPLAYER_POS_CHANGED				=  10
 }
 
-public class NotifyMessage{
+public partial class NotifyMessage{
 public unsafe CNotifyMessage* mNative;
 }
 }

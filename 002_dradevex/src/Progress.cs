@@ -15,15 +15,21 @@ void setText1(string str);
 /// </summary>
 void setProgress(int progress_value, int max_progress_value);
 }
-public class ProgressDlg : IDisposable{
+public class ProgressDlgManager : IDisposable{
 public unsafe CProgressDlg* mNative;
 public bool mFree;
 public IProgressDlg mProgressDlg;
-public unsafe ProgressDlg(CProgressDlg* native) {
+public unsafe ProgressDlgManager(CProgressDlg* native) {
 mNative=native;
 mFree = false;
 }
-unsafe static ProgressDlg mInstance = null;
+unsafe static ProgressDlgManager mInstance = null;
+public static unsafe ProgressDlgManager me()
+{
+if (mInstance == null)
+mInstance = new ProgressDlgManager(null);
+return mInstance;
+}
 public virtual unsafe void Dispose()
 {
 // Same ownership rule as the other wrappers: release only when mFree is true, then clear the
@@ -36,6 +42,7 @@ this.mNative		= null;
 }
 public void setCallback(IProgressDlg dlg)
 {
+mProgressDlg = dlg;
 }
 }
 }

@@ -1,6 +1,5 @@
 using dradevex.music;
 using dradevex.util;
-using dradevex.language;
 
 namespace dradevex.gui
 {

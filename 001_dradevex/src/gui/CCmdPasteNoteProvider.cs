@@ -31,7 +31,7 @@ namespace dradevex.gui
 
         public override string getDescription()
         {
-            return dradevex.gui.Properties.inst().getLocalString("paste");
+            return dradevex.Properties.inst().getLocalString("paste");
         }
     }
 }

@@ -16,6 +16,18 @@ public int mButtonNr;
 	Point mOffset_press 	= new Point(-1,0);
 	Point mOffset					= new Point(0,0);
 	
+	/// <summary>
+	/// A button of the bar showing the image str_image in its own size; nr is what the bar reports
+	/// when it is clicked.
+	/// </summary>
+	public GuiButtonOwnerDraw(string str_image, int nr)
+	{
+		InitializeComponent();
+		mButtonNr = nr;
+		this.BackgroundImage = dradevex.util.ImageManager.me().GetImage(str_image);
+		this.Size = this.BackgroundImage.Size;
+	}
+
 	private void InitializeComponent()
 	{
 		this.Visible = true;

@@ -143,7 +143,7 @@ namespace dradevex.gui
             
             // The idx passed to the handler is the order of the addButton calls above: 0 Play
             // through 6 Plus. Reordering them changes which action each button runs.
-            mButtonBar.ButtonClick += new GuiButtonBarClickEventHandler(toolBarMain_ButtonClick);
+            mButtonBar.ButtonClick += new GuiButtonBar.GuiButtonBarClickEventHandler(toolBarMain_ButtonClick);
         }
         private void updateBackgroundImage()
         {

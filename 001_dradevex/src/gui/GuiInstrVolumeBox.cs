@@ -47,7 +47,7 @@ namespace dradevex.gui
 			getMETrack().getInstrumentVoice().setProperty(propid, val.ToString());
 		}
 		private dradevex.music.PropertyDescriptor getMEInstrVolumeDescr() {
-			dradevex.music.PropertyList plist = getMETrack().getInstrumentVoice().getPropertyList();
+			dradevex.music.PropertyDescriptorCollection plist = getMETrack().getInstrumentVoice().getPropertyList();
 			dradevex.music.PropertyDescriptor pdescr = plist.findPropertyDescriptor("Volume");
 			return pdescr;
 		}
@@ -64,7 +64,7 @@ namespace dradevex.gui
 			getMETrack().getInstrumentVoice().setProperty(propid, ival==1 ? "1" : "0");
 		}
 		private dradevex.music.PropertyDescriptor getMEInstrMuteDescr() {
-			dradevex.music.PropertyList plist = getMETrack().getInstrumentVoice().getPropertyList();
+			dradevex.music.PropertyDescriptorCollection plist = getMETrack().getInstrumentVoice().getPropertyList();
 			dradevex.music.PropertyDescriptor pdescr = plist.findPropertyDescriptor("Mute");
 			return pdescr;
 		}

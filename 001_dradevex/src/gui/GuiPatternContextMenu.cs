@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using dradevex.util;
-using dradevex.music;
 
 namespace dradevex.gui
 {

@@ -1,4 +1,3 @@
-using nfSound;
 using System.Windows.Forms;
 using System.Drawing;
 

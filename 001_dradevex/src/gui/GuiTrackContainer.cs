@@ -49,7 +49,7 @@ namespace dradevex.gui
 
 		private GuiPattern mDragDropPattern = null;
 		/// <summary>
-		/// Drag state lives between the START and END events and is cleared after END.
+		/// Drag state lives between the BEGIN and END events and is cleared after END.
 		/// </summary>
 		private dradevex.music.NoteProvider mDragDropNoteProv = null;
 		private GuiTrackPattern		mDragTrack = null;
@@ -328,7 +328,7 @@ namespace dradevex.gui
 				GuiEventDragDropInstr ei = (GuiEventDragDropInstr)gui_event;
 
 				// start drag ? -> save Instrument
-				if (ei.mType == GuiEventDragDropInstr.Type_t.START) {
+				if (ei.mType == GuiEventDragDropInstr.Type_t.BEGIN) {
 					mDragDropInstr = ei.mInstrument;
 				}
 
@@ -337,8 +337,8 @@ namespace dradevex.gui
 					if( gui_event.mSender is GuiTrackInstrument) {
 						this.mDropTrackInstr = (GuiTrackInstrument)gui_event.mSender;
 						if( this.mDragDropInstr != null) {
-							// The instrument is set only when a START came first. A second END
-							// without START does nothing.
+							// The instrument is set only when a BEGIN came first. A second END
+							// without BEGIN does nothing.
 							this.mDropTrackInstr.setInstrument(this.mDragDropInstr);
 							this.mDropTrackInstr.alignElements();
 
@@ -354,7 +354,7 @@ namespace dradevex.gui
 				GuiEventDragDropPattern ep = (GuiEventDragDropPattern)gui_event;
 				
 				// start of drag
-				if (ep.mType == GuiEventDragDropPattern.Type_t.START) {
+				if (ep.mType == GuiEventDragDropPattern.Type_t.BEGIN) {
 					if( gui_event.mSender is GuiPattern) {
 						this.mDragDropPattern = (GuiPattern)gui_event.mSender;
 						// A drag from an existing pattern records its source track. A drag from
@@ -409,7 +409,7 @@ namespace dradevex.gui
 
                             if (dst_pat != null) {
                                 // These early returns also skip the reset below, so the drag
-                                // fields stay set until the next START.
+                                // fields stay set until the next BEGIN.
                                 if (src_pat.getId() == dst_pat.getId()) return;
                                 if (pre_src_pat != null && pre_src_pat.getId() == dst_pat.getId()) return;
                             }

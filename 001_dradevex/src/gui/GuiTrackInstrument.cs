@@ -6,7 +6,6 @@ using System.Drawing.Drawing2D;
 using System.ComponentModel.Design;
 using dradevex.music;
 using dradevex.util;
-using dradevex.nativeaccess;
 
 namespace dradevex.gui
 {

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Collections;
 using dradevex.util;
-using dradevex.music;
 
 namespace dradevex.gui
 {

@@ -14,7 +14,7 @@ public class TorteToForm: System.Windows.Forms.Form
 	{
 		// The icon is built from a PNG in the image folder; a missing file throws here and the
 		// form cannot be created.
-		Bitmap bm= new Bitmap(ImageManager.getImageFolder() + @"\logo32.png");
+		Bitmap bm= new Bitmap(ImageManager.getImageFolder("logo32.png"));
 		Icon icon=  Icon.FromHandle(bm.GetHicon());
 		this.Icon = icon;
 	}

@@ -22,7 +22,7 @@ public bool mFree;
 		}
 	}
 
-    public class MusicEngine
+    public partial class MusicEngine
     {
         private unsafe CMusicEngine*	mNative;
 

@@ -47,6 +47,11 @@ public unsafe struct CMusicEngine{
 }
 } // dradevex.music
 
+namespace boost{
+public unsafe struct be{
+}
+} // boost
+
 namespace dradevex{
 public unsafe struct CProperties{
 }
