@@ -149,7 +149,7 @@ namespace dradevex
     
     public int IniReadValueInt(string Section, string Key, int default_value)
     {
-      string t = IniReadValue(Section,Key);
+      string t = IniReadValue(Section,Key,null);
       // An empty or missing value gives the default. Non-numeric text makes Convert.ToInt32 throw
       // FormatException.
       if(t==null || t.Length==0)

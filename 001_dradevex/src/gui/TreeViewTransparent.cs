@@ -3,17 +3,11 @@ using System.Windows.Forms;
 namespace dradevex.gui
 {
 	/// <summary>
-	/// Tree whose nodes lie on its parent's background: TreeViewWithPaint lays the tree over what
-	/// this paints.
+	/// Tree whose nodes lie on its parent's background, painted before the nodes are drawn.
 	/// </summary>
 	public class TreeViewTransparent : TreeViewWithPaint
 	{
-		public TreeViewTransparent()
-		{
-			Paint += new PaintEventHandler(OnPaintBackground);
-		}
-
-		private void OnPaintBackground(object sender, PaintEventArgs e)
+		protected override void OnPaintBackground(PaintEventArgs e)
 		{
 			DrawHelper.bgFromObject(this, e.Graphics);
 		}
