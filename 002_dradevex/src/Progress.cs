@@ -40,9 +40,14 @@ void*		null_value	= (m != null) ? 	Module.wo(m, 1)		: null;
 this.mNative		= null;
 }
 }
+/// <summary>
+/// Progress is shown on the thread that registers the dialog, whichever thread reports it.
+/// </summary>
+public System.Threading.SynchronizationContext mContext;
 public void setCallback(IProgressDlg dlg)
 {
 mProgressDlg = dlg;
+mContext = System.Threading.SynchronizationContext.Current;
 }
 }
 }

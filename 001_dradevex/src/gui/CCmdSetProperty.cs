@@ -26,6 +26,7 @@ namespace dradevex.gui
 			// value.
 			mInverseCommand = new CCmdSetProperty(mObject, mPropDesc, mObject.getProperty((int) mPropDesc.getId(), false));
 			mObject.setProperty((int) mPropDesc.getId(), mPropValue);
+			MusicEngineAccess.me().update();
 		}
 
 		public override string getDescription()

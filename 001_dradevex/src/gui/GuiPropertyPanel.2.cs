@@ -169,7 +169,6 @@ namespace dradevex.gui
 			CGuiCommandStack.me().commitTransaction();
 			// The close runs formClosed after the commit, so nothing is rolled back.
 			this.Close();
-			// The engine is updated only after OK, not after Cancel.
 			MusicEngineAccess.me().update();
 		}
 

@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Threading;
 using System.Xml;
 using dradevex.net;
 
@@ -187,18 +188,26 @@ namespace dradevex.music
 		{
 			MessageManagerBase.me().AddMessage(new NotifyMessage(NotifyReasons_t.PROGRESS, step));
 
-			IProgressDlg dlg = ProgressDlgManager.me().mProgressDlg;
+			ProgressDlgManager manager = ProgressDlgManager.me();
+			IProgressDlg dlg = manager.mProgressDlg;
 			if (dlg == null)
 				return;
-			if (step == NotifySubReasons_t.PROGRESS_START)
+			SendOrPostCallback report = delegate
 			{
-				dlg.setTitel("Save Audio");
-				dlg.setText1("Rendering the song...");
-				dlg.show();
-			}
-			dlg.setProgress(value, max_value);
-			if (step == NotifySubReasons_t.PROGRESS_END)
-				dlg.hide();
+				if (step == NotifySubReasons_t.PROGRESS_START)
+				{
+					dlg.setTitel("Save Audio");
+					dlg.setText1("Rendering the song...");
+					dlg.show();
+				}
+				dlg.setProgress(value, max_value);
+				if (step == NotifySubReasons_t.PROGRESS_END)
+					dlg.hide();
+			};
+			if (manager.mContext != null)
+				manager.mContext.Send(report, null);
+			else
+				report(null);
 		}
 	}
 }
