@@ -23,6 +23,7 @@ namespace dradevex.gui
             
             mInverseCommand   = new CCmdInsertPattern(mTrack, mPattern, npAfter);			
 			
+            CAdaptPause.adaptPauseDelete(mTrack, mPattern, mPattern);
             mTrack.deleteNoteProvider(mPattern);
 
 			MusicEngineAccess.me().update();

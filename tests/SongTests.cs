@@ -1,0 +1,179 @@
+using System.IO;
+using dradevex.gui;
+using dradevex.music;
+using Xunit;
+
+namespace dradevex.Tests
+{
+	/// <summary>
+	/// The editing jobs, each through the commands and views the program uses for it.
+	/// </summary>
+	public class SongTests
+	{
+		[Fact]
+		public void StartShowsTheProjectsBlocksAtTheirPlaces()
+		{
+			Song song = new Song();
+			Assert.Equal(120, song.Engine.getBpm());
+			Assert.Equal("Bass Walk@0 Bass Walk@1 Bass Root@3", song.Layout(0));
+			Assert.Equal("Chord C@0 Chord Am@1.5 Chord C@2", song.Layout(1));
+			Assert.Equal("Melody A@1 Beat 1@3", song.Layout(2));
+			for (int i = 0; i < 3; i++)
+				Assert.Equal(song.Layout(i), song.ViewLayout(i));
+		}
+
+		[Fact]
+		public void SavedProjectOpensToTheSameSong()
+		{
+			Song song = new Song();
+			song.Engine.setBpm(95);
+			song.Track(1).getInstrumentVoice().setPropertyS("Mute", "1");
+			song.Track(1).getInstrumentVoice().setPropertyS("Volume", "33");
+			song.Track(2).getElement(1).setPropertyS("speed", "0.5");
+			string file = Path.Combine(Path.GetTempPath(), "dradevex-saved.xml");
+			song.Engine.saveProject(file);
+
+			Song opened = new Song();
+			opened.Engine.loadProject(file);
+			Assert.Equal(95, opened.Engine.getBpm());
+			Assert.Equal(3, opened.Engine.getTracks().getElementCount());
+			for (int i = 0; i < 3; i++)
+			{
+				Assert.Equal(song.Track(i).getName(), opened.Track(i).getName());
+				Assert.Equal(song.Layout(i), opened.Layout(i));
+				Assert.Equal(song.Track(i).getInstrumentMoniker().getName(), opened.Track(i).getInstrumentMoniker().getName());
+				foreach (string name in new string[] { "Volume", "Mute" })
+					Assert.Equal(song.Track(i).getInstrumentVoice().getPropertyS(name), opened.Track(i).getInstrumentVoice().getPropertyS(name));
+			}
+			Assert.Equal("0.5", opened.Track(2).getElement(1).getPropertyS("speed"));
+		}
+
+		[Fact]
+		public void AddedTrackIsEmptyAndPlaysTheFirstInstrument()
+		{
+			Song song = new Song();
+			Track added = song.Engine.getTracks().addElement();
+			song.Tracks.add(added);
+			Assert.Equal(0, added.getElementCount());
+			Assert.Equal("Grand Piano", added.getInstrumentMoniker().getName());
+			Assert.Equal(3, song.Tracks.getIdxSelected());
+			Assert.True(song.Tracks.getTrackPatternContainer().getTrack(3).isEmpty());
+		}
+
+		[Fact]
+		public void DeletedTrackLeavesTheOthersInTheirViews()
+		{
+			Song song = new Song();
+			song.Tracks.destroyAll();
+			song.Engine.getTracks().removeElement(0);
+			MusicEngineAccess.me().update();
+			Assert.Equal(2, song.Tracks.getTrackCount());
+			Assert.Equal("Chord C@0 Chord Am@1.5 Chord C@2", song.ViewLayout(0));
+			Assert.Equal("Melody A@1 Beat 1@3", song.ViewLayout(1));
+		}
+
+		[Fact]
+		public void InsertedPatternGoesToTheTrackEndAndUndoTakesItOut()
+		{
+			Song song = new Song();
+			Pattern pattern = song.Engine.getPatterns().getElement(2);
+			CGuiCommandStack.me().execute(new CCmdInsertPattern(song.Track(2), pattern.create(), null));
+			Assert.Equal("Melody A@1 Beat 1@3 Chord C@4", song.ViewLayout(2));
+			Assert.Equal("Insert \"Chord C\"", CGuiCommandStack.me().getUndoDescription());
+			CGuiCommandStack.me().undo();
+			Assert.Equal("Melody A@1 Beat 1@3", song.ViewLayout(2));
+		}
+
+		[Fact]
+		public void MovedBlockLeavesLaterBlocksInPlaceAndUndoPutsItBack()
+		{
+			Song song = new Song();
+			Track bass = song.Track(0);
+			Track melody = song.Track(2);
+			CGuiCommandStack.me().execute(new CCmdMovePattern(bass, bass.getElement(1), melody, melody.getElement(1)));
+			Assert.Equal("Bass Walk@0 Bass Root@3", song.ViewLayout(0));
+			Assert.Equal("Melody A@1 Bass Walk@3 Beat 1@4", song.ViewLayout(2));
+			CGuiCommandStack.me().undo();
+			Assert.Equal("Bass Walk@0 Bass Walk@1 Bass Root@3", song.Layout(0));
+			Assert.Equal("Melody A@1 Beat 1@4", song.Layout(2));
+		}
+
+		[Fact]
+		public void PauseChangeMovesTheBlockAndUndoesIt()
+		{
+			Song song = new Song();
+			CGuiCommandStack.me().execute(new CCmdSetPreOffsPattern(song.Track(0).getElement(0), 0.5f));
+			Assert.Equal("Bass Walk@0.5 Bass Walk@1.5 Bass Root@3.5", song.ViewLayout(0));
+			CGuiCommandStack.me().undo();
+			Assert.Equal("Bass Walk@0 Bass Walk@1 Bass Root@3", song.ViewLayout(0));
+		}
+
+		[Fact]
+		public void SpeedChangesTheBlocksWidth()
+		{
+			Song song = new Song();
+			NoteProvider block = song.Track(0).getElement(0);
+			block.setPropertyS("speed", "0.5");
+			MusicEngineAccess.me().update();
+			GuiPattern view = (GuiPattern)song.Tracks.getTrack(0).getTrackPattern().Controls[1];
+			Assert.Equal(GuiSettings.me().getPatternSize(2), view.Width);
+			Assert.Equal("Bass Walk@0 Bass Walk@2 Bass Root@4", song.ViewLayout(0));
+		}
+
+		[Fact]
+		public void CopiedBlockIsPastedAtTheTrackEndAsANewBlock()
+		{
+			Song song = new Song();
+			NoteProvider block = song.Track(1).getElement(1);
+			CGuiCommandStack.me().execute(new CCmdCopy(block));
+			CGuiCommandStack.me().execute(new CCmdPasteNoteProvider(song.Track(0), null));
+			NoteProvider pasted = song.Track(0).getElement(3);
+			Assert.NotEqual(block.getId(), pasted.getId());
+			Assert.Equal("2.0", pasted.getPropertyS("speed"));
+			Assert.Equal("Bass Walk@0 Bass Walk@1 Bass Root@3 Chord Am@4.5", song.ViewLayout(0));
+			CGuiCommandStack.me().undo();
+			Assert.Equal(3, song.Track(0).getElementCount());
+		}
+
+		[Fact]
+		public void DeletedBlockLeavesLaterBlocksInPlaceAndComesBackOnUndo()
+		{
+			Song song = new Song();
+			NoteProvider block = song.Track(0).getElement(1);
+			CGuiCommandStack.me().execute(new CCmdDeletePattern(song.Track(0), block));
+			Assert.Equal("Bass Walk@0 Bass Root@3", song.ViewLayout(0));
+			CGuiCommandStack.me().undo();
+			Assert.Equal("Bass Walk@0 Bass Walk@1 Bass Root@3", song.ViewLayout(0));
+			CGuiCommandStack.me().redo();
+			Assert.Equal("Bass Walk@0 Bass Root@3", song.ViewLayout(0));
+		}
+
+		[Fact]
+		public void PropertyChangedInTheDialogIsRestoredOnCancel()
+		{
+			Song song = new Song();
+			NoteProvider block = song.Track(0).getElement(0);
+			System.ComponentModel.PropertyDescriptor speed = new PropertyDescriptorAdapterCombo(block, block.getPropertyList().findPropertyDescriptor("speed"));
+			Assert.Equal(new string[] { "0.5", "1.0", "2.0" }, speed.Converter.GetStandardValues());
+
+			CGuiCommandStack.me().beginTransaction();
+			speed.SetValue(null, "2.0");
+			Assert.Equal("Bass Walk@0 Bass Walk@0.5 Bass Root@2.5", song.ViewLayout(0));
+			CGuiCommandStack.me().cancelTransaction();
+			Assert.Equal("1.0", block.getPropertyS("speed"));
+			Assert.Equal("Bass Walk@0 Bass Walk@1 Bass Root@3", song.ViewLayout(0));
+		}
+
+		[Fact]
+		public void InstrumentDroppedOnATrackLabelPlaysThere()
+		{
+			Song song = new Song();
+			InstrumentMoniker drums = song.Engine.getInstruments().getElement(4);
+			GuiTrackInstrument label = song.Tracks.getTrack(1).getTrackInstrument();
+			new GuiEventDragDropInstr(song, GuiEventDragDropInstr.Type_t.BEGIN, drums).Send(song.Tracks);
+			new GuiEventDragDropInstr(label, GuiEventDragDropInstr.Type_t.END, null).Send();
+			Assert.Same(drums, song.Track(1).getInstrumentMoniker());
+			Assert.Equal("Drum Kit", song.Track(1).getInstrumentVoice().getName());
+		}
+	}
+}
