@@ -84,18 +84,51 @@ namespace dradevex.Tests
 			Assert.Equal("Melody A@1 Beat 1@3", song.ViewLayout(2));
 		}
 
+		private static void drag(GuiPattern view, GuiTrackPattern lane, NoteProvider behind)
+		{
+			new GuiEventDragDropPattern(view, GuiEventDragDropPattern.Type_t.BEGIN, null, GuiPattern.MoveType_t.MOVE).Send();
+			new GuiEventDragDropPattern(lane, GuiEventDragDropPattern.Type_t.END, behind, GuiPattern.MoveType_t.UNKNOWN).Send();
+		}
+
 		[Fact]
-		public void MovedBlockLeavesLaterBlocksInPlaceAndUndoPutsItBack()
+		public void DraggedBlockMovesToTheDropBarAndLaterBlocksKeepTheirPlace()
 		{
 			Song song = new Song();
-			Track bass = song.Track(0);
-			Track melody = song.Track(2);
-			CGuiCommandStack.me().execute(new CCmdMovePattern(bass, bass.getElement(1), melody, melody.getElement(1)));
+			GuiPattern view = (GuiPattern)song.Tracks.getTrack(0).getTrackPattern().Controls[2];
+			drag(view, song.Tracks.getTrack(2).getTrackPattern(), song.Track(2).getElement(1));
 			Assert.Equal("Bass Walk@0 Bass Root@3", song.ViewLayout(0));
 			Assert.Equal("Melody A@1 Bass Walk@3 Beat 1@4", song.ViewLayout(2));
 			CGuiCommandStack.me().undo();
 			Assert.Equal("Bass Walk@0 Bass Walk@1 Bass Root@3", song.Layout(0));
 			Assert.Equal("Melody A@1 Beat 1@4", song.Layout(2));
+		}
+
+		[Fact]
+		public void DropInFrontOfItselfOrItsSuccessorChangesNothing()
+		{
+			Song song = new Song();
+			GuiTrackPattern lane = song.Tracks.getTrack(0).getTrackPattern();
+			GuiPattern view = (GuiPattern)lane.Controls[2];
+			drag(view, lane, song.Track(0).getElement(1));
+			drag(view, lane, song.Track(0).getElement(2));
+			Assert.False(CGuiCommandStack.me().canUndo());
+			drag((GuiPattern)lane.Controls[3], lane, null);
+			Assert.False(CGuiCommandStack.me().canUndo());
+			Assert.Equal("Bass Walk@0 Bass Walk@1 Bass Root@3", song.Layout(0));
+		}
+
+		[Fact]
+		public void InsertBeforeABlockShortensTheNextPauseButNotBelowZero()
+		{
+			Song song = new Song();
+			Track bass = song.Track(0);
+			CGuiCommandStack.me().execute(new CCmdInsertPattern(bass, song.Engine.getPatterns().getElement(2).create(), bass.getElement(2)));
+			Assert.Equal("Bass Walk@0 Bass Walk@1 Chord C@2 Bass Root@3", song.Layout(0));
+
+			song = new Song();
+			bass = song.Track(0);
+			CGuiCommandStack.me().execute(new CCmdInsertPattern(bass, song.Engine.getPatterns().getElement(4).create(), bass.getElement(1)));
+			Assert.Equal("Bass Walk@0 Melody A@1 Bass Walk@3 Bass Root@4", song.Layout(0));
 		}
 
 		[Fact]
