@@ -33,6 +33,7 @@ namespace dradevex.music
 		internal void setSource(Object source)
 		{
 			mSource = source;
+			mClock.Reset();
 		}
 
 		public void play()
@@ -87,7 +88,7 @@ namespace dradevex.music
 				? (mSource is Pattern ? "pattern" : "instrument") + " \"" + mSource.getName() + "\""
 				: "song of " + mEngine.getTracks().getElementCount() + " tracks, " + mEngine.getLength() + " beats at " + mEngine.getBpm() + " bpm";
 			string range = (mStart == 0 && mEnd == 0) ? "whole song" : mStart + "-" + mEnd + " ms";
-			Console.WriteLine("AudioPlayer: " + action + " " + what + ", range " + range
+			Console.WriteLine("AudioPlayer: " + action + " " + what + ((mSource == null) ? ", range " + range : "")
 				+ ", at " + (mPosition + mClock.ElapsedMilliseconds) + " ms" + (mLoop ? ", looped" : ""));
 		}
 	}

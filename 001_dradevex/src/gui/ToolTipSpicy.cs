@@ -11,6 +11,7 @@ namespace dradevex.gui
 
 		public ToolTipSpicy(Control control, string text)
 		{
+			mToolTip.ShowAlways = true;
 			mToolTip.SetToolTip(control, text);
 		}
 	}
