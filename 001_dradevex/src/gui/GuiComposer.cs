@@ -496,7 +496,7 @@ namespace dradevex.gui
 
             // Asks for confirmation only when the track has content; an empty track is deleted
             // without a prompt.
-            if (!mTrackContainer.getTrackPatternContainer().getTrack(idx).isEmpty())
+            if (-1 != idx && !mTrackContainer.getTrackPatternContainer().getTrack(idx).isEmpty())
             {
                 DialogResult dr = MessageBox.Show("Delete the seleted track - Are you sure?", "Warning", MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
                 if (dr == DialogResult.No) return;
