@@ -27,7 +27,7 @@ namespace dradevex.Tests
 		public void SavedWaveLastsTheSongAtItsTempoAndReportsProgress()
 		{
 			Song song = new Song();
-			song.Engine.setBpm(60);
+			song.Engine.setBpm(70);
 			ProgressLog log = new ProgressLog();
 			ProgressDlgManager.me().setCallback(log);
 			string file = Path.Combine(Path.GetTempPath(), "dradevex-song.wav");
@@ -39,8 +39,8 @@ namespace dradevex.Tests
 			{
 				ProgressDlgManager.me().setCallback(null);
 			}
-			// 4 beats at 60 bpm: 16 s of 16-bit mono samples at 44100 Hz after a 44-byte header.
-			Assert.Equal(44 + 16 * 44100 * 2, new FileInfo(file).Length);
+			// 4 beats at 70 bpm: 4 * 240 / 70 s of 16-bit mono samples at 44100 Hz after a 44-byte header.
+			Assert.Equal(44 + 4 * 240 * 44100 / 70 * 2, new FileInfo(file).Length);
 			Assert.Equal("show 0/1 0/3 1/3 2/3 1/1 hide", string.Join(" ", (string[])log.Calls.ToArray(typeof(string))));
 		}
 

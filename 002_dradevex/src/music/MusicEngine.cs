@@ -137,7 +137,8 @@ namespace dradevex.music
 		/// </summary>
 		public short[] render(int sample_rate)
 		{
-			double samples_per_beat = mTrackCollection.getBeatDuration() * sample_rate / 1000.0;
+			// 240000 ms / bpm per beat, unrounded: the integer getBeatDuration() would shorten the song.
+			double samples_per_beat = 240.0 * sample_rate / mBpm;
 			float[] mix = new float[(int)(getLength() * samples_per_beat)];
 			int count = mTrackCollection.getElementCount();
 
