@@ -94,10 +94,12 @@ namespace dradevex.Tests
 			MessageManagerBase.me().AddMessage(new NotifyMessage(NotifyReasons_t.AUDIOPLAYER, NotifySubReasons_t.AUDIOPLAYER_POS_CHANGED));
 			Assert.True(done.WaitOne(5000));
 
-			Assert.Equal(1, progress_ends.Count);
+			Assert.Single(progress_ends);
 			Assert.Equal(new object[] { NotifySubReasons_t.PROGRESS_START, NotifySubReasons_t.PROGRESS_END, NotifySubReasons_t.AUDIOPLAYER_POS_CHANGED }, all.ToArray());
 			MessageManager.me().stop();
-			Assert.Equal(4, all.Count);
+			MessageManagerBase.me().AddMessage(new NotifyMessage(NotifyReasons_t.PROGRESS, NotifySubReasons_t.PROGRESS_END));
+			Thread.Sleep(200);
+			Assert.Single(progress_ends);
 		}
 	}
 }
