@@ -93,12 +93,7 @@ namespace dradevex.music
 
 		internal Pattern find(string name)
 		{
-			foreach (Pattern pattern in mPatterns)
-			{
-				if (pattern.getName() == name)
-					return pattern;
-			}
-			return null;
+			return (Pattern)Object.findByName(mPatterns, name);
 		}
 	}
 
@@ -120,12 +115,7 @@ namespace dradevex.music
 
 		internal InstrumentMoniker find(string name)
 		{
-			foreach (InstrumentMoniker instrument in mInstruments)
-			{
-				if (instrument.getName() == name)
-					return instrument;
-			}
-			return null;
+			return (InstrumentMoniker)Object.findByName(mInstruments, name);
 		}
 	}
 }

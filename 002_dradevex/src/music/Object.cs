@@ -119,6 +119,19 @@ namespace dradevex.music
 			return (name != null) ? name : getPropertyS("refname");
 		}
 
+		/// <summary>
+		/// The first of objects with that name, null when there is none.
+		/// </summary>
+		internal static Object findByName(ArrayList objects, string name)
+		{
+			foreach (Object obj in objects)
+			{
+				if (obj.getName() == name)
+					return obj;
+			}
+			return null;
+		}
+
 		internal PropertyDescriptor addProperty(string name, string description, string value, params string[] allowed_values)
 		{
 			PropertyValidator validator = (allowed_values.Length > 0) ? new PropertyValidator(allowed_values) : null;
