@@ -37,9 +37,12 @@ namespace dradevex
 
 		public static unsafe MessageManagerBase me()
 		{
-			if (mInstance == null)
-				mInstance = new MessageManagerBase(null);
-			return mInstance;
+			lock (typeof(MessageManagerBase))
+			{
+				if (mInstance == null)
+					mInstance = new MessageManagerBase(null);
+				return mInstance;
+			}
 		}
 
 		public virtual unsafe void Dispose()

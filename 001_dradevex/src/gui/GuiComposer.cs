@@ -490,13 +490,14 @@ namespace dradevex.gui
             mTrackContainer.resizeAll();
 
         }
-        private void deleteTrackSelected()
+        public static void deleteTrackSelected()
         {
-            int idx     = mTrackContainer.getIdxSelected();
+            GuiTrackContainer track_container = MusicEngineAccess.me().getTrackContainer();
+            int idx     = track_container.getIdxSelected();
 
             // Asks for confirmation only when the track has content; an empty track is deleted
             // without a prompt.
-            if (-1 != idx && !mTrackContainer.getTrackPatternContainer().getTrack(idx).isEmpty())
+            if (-1 != idx && !track_container.getTrackPatternContainer().getTrack(idx).isEmpty())
             {
                 DialogResult dr = MessageBox.Show("Delete the seleted track - Are you sure?", "Warning", MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
                 if (dr == DialogResult.No) return;
@@ -507,8 +508,8 @@ namespace dradevex.gui
                 // All track views are destroyed before the engine removes the track. update() then
                 // rebuilds views for the remaining tracks, so the view indices match the engine
                 // again.
-                mTrackContainer.destroyAll();
-                mMusicEngine.getTracks().removeElement(idx);
+                track_container.destroyAll();
+                MusicEngineAccess.me().engine().getTracks().removeElement(idx);
                 MusicEngineAccess.me().update();
 
             }

@@ -96,6 +96,8 @@ namespace dradevex.gui
 
 		public void cut() 
 		{
+			copy();
+			delete();
 		}
 
 		private void InitializeComponent()

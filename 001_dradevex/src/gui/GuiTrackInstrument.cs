@@ -155,6 +155,8 @@ namespace dradevex.gui
 		}
 		// Commands for IStandardOperation
 		public void delete() {
+			getParent().selectTrackUp(this);
+			GuiComposer.deleteTrackSelected();
 		}
 		public void properties() {
 			Track metrack = mParent.getMusicEngineTrack();
@@ -167,6 +169,7 @@ namespace dradevex.gui
 		public void copy() {
 		}
 		public void paste() {
+			CGuiCommandStack.me().execute(new CCmdPasteNoteProvider(mParent.getMusicEngineTrack(), null));
 		}
 		public void cut() {
 		}

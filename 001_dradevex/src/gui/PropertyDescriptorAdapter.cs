@@ -43,7 +43,7 @@ namespace dradevex.gui
 		{
 			get 
 			{
-				return this.GetType();
+				return typeof(string);
 			}
 		}
 
