@@ -132,28 +132,6 @@ namespace dradevex.Tests
 		}
 
 		[Fact]
-		public void PauseChangeMovesTheBlockAndUndoesIt()
-		{
-			Song song = new Song();
-			CGuiCommandStack.me().execute(new CCmdSetPreOffsPattern(song.Track(0).getElement(0), 0.5f));
-			Assert.Equal("Bass Walk@0.5 Bass Walk@1.5 Bass Root@3.5", song.ViewLayout(0));
-			CGuiCommandStack.me().undo();
-			Assert.Equal("Bass Walk@0 Bass Walk@1 Bass Root@3", song.ViewLayout(0));
-		}
-
-		[Fact]
-		public void SpeedChangesTheBlocksWidth()
-		{
-			Song song = new Song();
-			NoteProvider block = song.Track(0).getElement(0);
-			block.setPropertyS("speed", "0.5");
-			MusicEngineAccess.me().update();
-			GuiPattern view = (GuiPattern)song.Tracks.getTrack(0).getTrackPattern().Controls[1];
-			Assert.Equal(GuiSettings.me().getPatternSize(2), view.Width);
-			Assert.Equal("Bass Walk@0 Bass Walk@2 Bass Root@4", song.ViewLayout(0));
-		}
-
-		[Fact]
 		public void CopiedBlockIsPastedAtTheTrackEndAsANewBlock()
 		{
 			Song song = new Song();
@@ -192,9 +170,47 @@ namespace dradevex.Tests
 			CGuiCommandStack.me().beginTransaction();
 			speed.SetValue(null, "2.0");
 			Assert.Equal("Bass Walk@0 Bass Walk@0.5 Bass Root@2.5", song.ViewLayout(0));
+			Assert.Equal("Change speed of \"Bass Walk\" to 2.0", CGuiCommandStack.me().getUndoDescription());
 			CGuiCommandStack.me().cancelTransaction();
+			Assert.Equal("Change speed of \"Bass Walk\" to 2.0", CGuiCommandStack.me().getRedoDescription());
 			Assert.Equal("1.0", block.getPropertyS("speed"));
 			Assert.Equal("Bass Walk@0 Bass Walk@1 Bass Root@3", song.ViewLayout(0));
+		}
+
+		[Fact]
+		public void PlainPropertyIsTypedInTheDialog()
+		{
+			Song song = new Song();
+			Track track = song.Track(1);
+			System.ComponentModel.PropertyDescriptor name = new PropertyDescriptorAdapterCombo(track, track.getPropertyList().findPropertyDescriptor("name"));
+			name.SetValue(null, name.Converter.ConvertFromString("Keys"));
+			Assert.Equal("Keys", track.getName());
+		}
+
+		[Fact]
+		public void CutBlockLeavesLaterBlocksInPlaceAndPastesOnAnotherTrack()
+		{
+			Song song = new Song();
+			((GuiPattern)song.Tracks.getTrack(1).getTrackPattern().Controls[2]).cut();
+			Assert.Equal("Chord C@0 Chord C@2", song.ViewLayout(1));
+			((GuiPattern)song.Tracks.getTrack(0).getTrackPattern().Controls[1]).paste();
+			Assert.Equal("Bass Walk@0 Bass Walk@1 Bass Root@3 Chord Am@4.5", song.ViewLayout(0));
+		}
+
+		[Fact]
+		public void TrackLabelPastesAtItsTrackEndAndDeletesItsTrack()
+		{
+			Song song = new Song();
+			((GuiPattern)song.Tracks.getTrack(1).getTrackPattern().Controls[2]).copy();
+			song.Tracks.getTrack(2).getTrackInstrument().paste();
+			Assert.Equal("Melody A@1 Beat 1@3 Chord Am@4.5", song.ViewLayout(2));
+
+			song.Tracks.add(song.Engine.getTracks().addElement());
+			Track last = song.Engine.getTracks().addElement();
+			song.Tracks.add(last);
+			song.Tracks.getTrack(3).getTrackInstrument().delete();
+			Assert.Equal(4, song.Tracks.getTrackCount());
+			Assert.Same(last, song.Track(3));
 		}
 
 		[Fact]

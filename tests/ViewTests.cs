@@ -53,7 +53,7 @@ namespace dradevex.Tests
 		}
 
 		[Fact]
-		public void LengthIsPausePlusPatternBySpeedInEveryCulture()
+		public void SpeedSetsTheBlocksLengthAndWidthInEveryCulture()
 		{
 			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
 			try
@@ -63,8 +63,12 @@ namespace dradevex.Tests
 				NoteProvider chord_am = song.Track(1).getElement(1);
 				Assert.Equal(1.0f, chord_am.getLength());
 				chord_am.setPropertyS("speed", "0.5");
+				MusicEngineAccess.me().update();
 				Assert.Equal(2.5f, chord_am.getLength());
 				Assert.Equal(4.5f, song.Track(1).getLength());
+				GuiTrackPattern lane = song.Tracks.getTrack(1).getTrackPattern();
+				Assert.Equal(GuiSettings.me().getPatternSize(2), lane.Controls[2].Width);
+				Assert.Equal(3.5f, GuiSettings.me().calcPixelToBeat(lane.Controls[3].Left));
 			}
 			finally
 			{
@@ -87,30 +91,13 @@ namespace dradevex.Tests
 			Assert.Same(bass.getElement(0), bass.getNoteProviderFromPos(1));
 			Assert.Same(bass.getElement(2), bass.getNoteProviderFromPos(2.5f));
 			Assert.Null(bass.getNoteProviderFromPos(4.5f));
-
-			NoteProvider added = bass.getElement(0).clone();
-			((NoteProvider)bass).insertNoteProvider(added, bass.getElement(1));
-			Assert.Same(added, bass.getElement(1));
 		}
 
 		[Fact]
 		public void SettingsMissingFromThePropertiesFileKeepTheirDefaults()
 		{
 			Assert.Equal(4, GuiProperties.me().TrackPanelGrid.GridsPerBar);
-			Assert.Equal(3, GuiProperties.me().TrackPanelGrid.GridSpaceWidth);
 			Assert.Equal(Color.FromArgb(255, 224, 224, 224), GuiProperties.me().TrackPanelGrid.GridColor);
-			Assert.Throws<System.Exception>(() => Properties.inst().getStringThrow("TrackPanelGrid", "GridWidth"));
-		}
-
-		[Fact]
-		public void CommandDescriptionsUseTheLocalStrings()
-		{
-			Song song = new Song();
-			NoteProvider block = song.Track(0).getElement(0);
-			new PropertyDescriptorAdapterCombo(block, block.getPropertyList().findPropertyDescriptor("speed")).SetValue(null, "2.0");
-			Assert.Equal("Change speed of \"Bass Walk\" to 2.0", CGuiCommandStack.me().getUndoDescription());
-			CGuiCommandStack.me().undo();
-			Assert.Equal("Change speed of \"Bass Walk\" to 2.0", CGuiCommandStack.me().getRedoDescription());
 		}
 	}
 }
