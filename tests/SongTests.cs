@@ -70,6 +70,13 @@ namespace dradevex.Tests
 			Assert.Equal(2, song.Tracks.getTrackCount());
 			Assert.Equal("Chord C@0 Chord Am@1.5 Chord C@2", song.ViewLayout(0));
 			Assert.Equal("Melody A@1 Beat 1@3", song.ViewLayout(1));
+
+			song = new Song();
+			song.Tracks.getTrack(2).getTrackPattern().select();
+			song.Tracks.removeElement(0);
+			Assert.Equal(2, song.Tracks.getTrackCount());
+			Assert.Equal(1, song.Tracks.getIdxSelected());
+			Assert.Same(song.Track(2), song.Tracks.getSelectedMETrack());
 		}
 
 		[Fact]
@@ -103,6 +110,28 @@ namespace dradevex.Tests
 			Assert.Equal("Melody A@1 Beat 1@4", song.Layout(2));
 		}
 
+		private class DropCount : System.Windows.Forms.Panel, IGuiEventHandler
+		{
+			public int Ends;
+			public void OnGuiEvent(GuiEvent gui_event)
+			{
+				if (gui_event is GuiEventDragDropPattern && ((GuiEventDragDropPattern)gui_event).mType == GuiEventDragDropPattern.Type_t.END) Ends++;
+			}
+		}
+
+		[Fact]
+		public void DropOnARebuiltBlockIsSentOnce()
+		{
+			Song song = new Song();
+			DropCount count = new DropCount();
+			count.Controls.Add(song.Tracks);
+			MusicEngineAccess.me().update();
+			GuiPattern view = (GuiPattern)song.Tracks.getTrack(0).getTrackPattern().Controls[1];
+			typeof(System.Windows.Forms.Control).GetMethod("OnDragDrop", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+				.Invoke(view, new object[] { new System.Windows.Forms.DragEventArgs(null, 0, 0, 0, System.Windows.Forms.DragDropEffects.Move, System.Windows.Forms.DragDropEffects.Move) });
+			Assert.Equal(1, count.Ends);
+		}
+
 		[Fact]
 		public void DropInFrontOfItselfOrItsSuccessorChangesNothing()
 		{
@@ -115,6 +144,11 @@ namespace dradevex.Tests
 			drag((GuiPattern)lane.Controls[3], lane, null);
 			Assert.False(CGuiCommandStack.me().canUndo());
 			Assert.Equal("Bass Walk@0 Bass Walk@1 Bass Root@3", song.Layout(0));
+
+			// The next drag, from the library, inserts.
+			new GuiEventDragDropPattern(new GuiPatternSelectPanel(), GuiEventDragDropPattern.Type_t.BEGIN, song.Engine.getPatterns().getElement(2).create(), GuiPattern.MoveType_t.MOVE).Send(song.Tracks);
+			new GuiEventDragDropPattern(lane, GuiEventDragDropPattern.Type_t.END, null, GuiPattern.MoveType_t.UNKNOWN).Send();
+			Assert.Equal("Bass Walk@0 Bass Walk@1 Bass Root@3 Chord C@4", song.ViewLayout(0));
 		}
 
 		[Fact]

@@ -22,6 +22,23 @@ namespace dradevex.Tests
 			Assert.Same(GuiStyleManager.mePattern().getTrackGridImage(true), song.Tracks.getTrack(0).getTrackPattern().BackgroundImage);
 			Assert.Same(GuiStyleManager.mePattern().getTrackGridImage(false), song.Tracks.getTrack(2).getTrackPattern().BackgroundImage);
 			Assert.Same(song.Tracks.getTrack(0).getTrackInstrument(), song.Tracks.getTrackInstrContainer().getSelectedTrack());
+
+			new GuiEventSelectTrack(song.Tracks.getTrack(1).getTrackInstrument()).Send();
+			Assert.Equal(1, song.Tracks.getIdxSelected());
+		}
+
+		[Fact]
+		public void TrackLabelFollowsTheColumnWidthAndPaintsInsideItsArea()
+		{
+			Song song = new Song();
+			GuiTrackInstrument label = song.Tracks.getTrack(0).getTrackInstrument();
+			song.Tracks.getTrackInstrContainer().Width += 40;
+			song.Tracks.resizeAll();
+			Assert.Equal(song.Tracks.getTrackInstrContainer().Width, label.Width);
+
+			Rectangle gray_part = new Rectangle(label.Width - 33, 0, 33, label.Height);
+			RectangleF outline = GraphicsEx.getRoundedRectanglePath(gray_part, 7, 0).GetBounds();
+			Assert.InRange(outline.Left, gray_part.Left, gray_part.Right);
 		}
 
 		[Fact]

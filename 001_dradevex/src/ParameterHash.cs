@@ -91,7 +91,7 @@ namespace dradevex
 			{
 				// Values containing the split char or '=' are not escaped, so FromString may not
 				// reproduce them.
-				result = result + e.Key + "=" + e.Value + ";";
+				result = result + e.Key + "=" + e.Value + mSplitChar;
 			}
 			return result;
 		}

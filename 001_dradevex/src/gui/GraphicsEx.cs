@@ -31,7 +31,7 @@ namespace dradevex.gui
             path.AddArc(r, 180, 90);
 
             // top line
-            path.AddLine(new Point(rect.X + radiusE, rect.Y), new Point(rect.Width - radiusE, rect.Y));
+            path.AddLine(new Point(rect.X + radiusE, rect.Y), new Point(rect.Right - radiusE, rect.Y));
 
             // top right corner
             r = new Rectangle(rect.Right - l2, rect.Y, l2, l2);
@@ -70,6 +70,8 @@ namespace dradevex.gui
 
 
             gr.DrawPath(pen, path);
+            lb.Dispose();
+            path.Dispose();
         }
 
         public static void fillRoundedRectangle(Graphics gr, Brush brush, Rectangle rect, int radius)
@@ -80,6 +82,7 @@ namespace dradevex.gui
             path = getRoundedRectanglePath(rect, radius, 0);
 
             gr.FillPath(brush, path);
+            path.Dispose();
         }
 
 

@@ -168,6 +168,7 @@ namespace dradevex.gui
                     // Stretches the whole original over the client area, so the background
                     // rescales instead of tiling.
                     g_new.DrawImage(mBgImageOriginal, new Rectangle(0, 0, mBgCreated.Width, mBgCreated.Height), new Rectangle(0, 0, mBgImageOriginal.Width, mBgImageOriginal.Height), GraphicsUnit.Pixel );
+                    g_new.Dispose();
 				
                     BackgroundImage         = mBgCreated;
                 }
@@ -470,6 +471,8 @@ namespace dradevex.gui
             // A new Thread is a foreground thread by default, so the process stays alive until the
             // export finishes even if the window closes.
             System.Threading.Thread t = new System.Threading.Thread(new System.Threading.ThreadStart(saveAudioAsync));
+            // The file dialog it shows needs a single-threaded apartment.
+            t.SetApartmentState(System.Threading.ApartmentState.STA);
             t.Start();
         }
         private void menuViewInstruments_Click(object sender, System.EventArgs e)

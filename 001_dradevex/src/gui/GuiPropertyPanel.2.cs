@@ -117,6 +117,8 @@ namespace dradevex.gui
 			// OK sits one button width plus the offset to the left of Cancel. The offset is 10 px.
 			mBtnOk.Location		 = new Point(mBtnCancel.Location.X - mBtnCancel.Width - offset, mBtnCancel.Location.Y);
 
+            // An empty list of objects leaves only the buttons to place.
+            if (mResizeObject == null) return;
             mResizeObject.Width	= this.ClientRectangle.Width;
             // The content fills the client width and stops 10 px above the buttons.
             mResizeObject.Height = mBtnCancel.Location.Y - offset;
@@ -156,6 +158,7 @@ namespace dradevex.gui
 			CGuiCommandStack.me().beginTransaction();
 			GuiPropertyPanel gpd = new GuiPropertyPanel(obj);
 			gpd.ShowDialog();
+			gpd.Dispose();
 		}
 
 		public static void Show(ObjectTitlePair_t[] obj)
@@ -163,6 +166,7 @@ namespace dradevex.gui
 			CGuiCommandStack.me().beginTransaction();
 			GuiPropertyPanel gpd = new GuiPropertyPanel(obj);
 			gpd.ShowDialog();
+			gpd.Dispose();
 		}
  
 		private void BtnOk_Click(object sender, EventArgs e) {

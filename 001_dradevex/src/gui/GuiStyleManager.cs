@@ -39,12 +39,14 @@ namespace dradevex.gui
 		{
 			GuiStyle gs = new GuiStyle(style_name);
 			// Adding a style name that already exists replaces the earlier style and its factory.
-			mStyleTable[style_name] = gs;
+			// Names are kept and looked up in lower case, so a category name finds its style
+			// whatever its case.
+			mStyleTable[style_name.ToLower()] = gs;
 		}
 
 		public GuiStyle getStyle(string style_name)
 		{
-			GuiStyle gs = (GuiStyle)mStyleTable[style_name];
+			GuiStyle gs = (GuiStyle)mStyleTable[style_name.ToLower()];
 			return gs;
 		}
 
@@ -77,8 +79,6 @@ namespace dradevex.gui
 		public Image getIcon(){return getIcon("default");}
 		public Image getIcon(string style_name)
 		{
-			// Only this lookup lowercases the name. The other lookups compare case-sensitively
-			// against the names given to addStyle.
 			GuiStyle gs = this.getStyle(style_name.ToLower());
 			// An unknown style name falls back to "default".
 			if (gs == null) gs = this.getStyle("default");

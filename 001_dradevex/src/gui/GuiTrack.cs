@@ -48,7 +48,8 @@ namespace dradevex.gui
 			int new_width = width * GuiSettings.me().getTrackWidth();
 			// The size is set only when it has changed, to avoid needless resize events.
 			if (mTrackPattern.Size.Width != new_width
-				|| mTrackPattern.Size.Height != height)
+				|| mTrackPattern.Size.Height != height
+				|| mTrackInstrument.Size.Width != parent_width)
 			{
 				mTrackPattern.Size = new Size(width*GuiSettings.me().getTrackWidth(), height);
 				mTrackInstrument.Size = new Size(parent_width, height);

@@ -316,9 +316,7 @@ namespace dradevex.gui
 				}
 
 				if (gui_event.mSender is GuiTrackInstrument) {
-					// Casting a GuiTrackInstrument sender to GuiPattern throws
-					// InvalidCastException.
-					int idx = mTrackPatternContainer.getTrackIdx(((GuiPattern)gui_event.mSender).getParent());
+					int idx = mTrackInstrumentsContainer.getTrackIdx((GuiTrackInstrument)gui_event.mSender);
 					selectTrack(idx);
 				}
 			}
@@ -407,22 +405,23 @@ namespace dradevex.gui
                                 pre_src_pat = src_track.getNextNoteProvider();
                             }
 
+                            // Such a drop executes nothing but still reaches the reset below.
+                            bool unchanged = false;
                             if (dst_pat != null) {
-                                // These early returns also skip the reset below, so the drag
-                                // fields stay set until the next BEGIN.
-                                if (src_pat.getId() == dst_pat.getId()) return;
-                                if (pre_src_pat != null && pre_src_pat.getId() == dst_pat.getId()) return;
+                                if (src_pat.getId() == dst_pat.getId()) unchanged = true;
+                                if (pre_src_pat != null && pre_src_pat.getId() == dst_pat.getId()) unchanged = true;
                             }
                             else {
                                 // A null dst_pat means the end of the track. A drop at the end of
                                 // the same track, when the source is already last, changes
                                 // nothing.
-                                if( pre_src_pat == null && src_track.getId() == dst_track.getId()) return;
+                                if( pre_src_pat == null && src_track.getId() == dst_track.getId()) unchanged = true;
                             }
 
 							// command move: src to dst
-							CGuiCommandStack.me().execute(new CCmdMovePattern(		src_track, src_pat,
-																					dst_track, dst_pat));
+							if (!unchanged)
+								CGuiCommandStack.me().execute(new CCmdMovePattern(		src_track, src_pat,
+																						dst_track, dst_pat));
 						}
 						else {
 							// command insert: dst
@@ -502,9 +501,11 @@ namespace dradevex.gui
 		{
 			mTrackPatternContainer.removeElement(idx);
 			mTrackInstrumentsContainer.removeElement(idx);
+			mTrackTable.RemoveAt(idx);
 
-			// Removing a track does not remove it from mTrackTable or change mIdxSelected, so
-			// index-based lookups can go out of step with the containers.
+			// The selection follows its track; a removed selected track leaves none selected.
+			if (mIdxSelected == idx) mIdxSelected = -1;
+			else if (mIdxSelected > idx) mIdxSelected--;
 			this.resizeAll();
 		}
 

@@ -119,8 +119,9 @@ namespace dradevex.gui
 			}
 			if (mDragDropPossible) {
 				setEnableOffset(true);
-				// Set begin of range on current mouse position.
-				float mousex = GuiSettings.me().calcPixelToBeat(e.X);
+				// Set begin of range on current mouse position, taken in this panel's coordinates
+				// when the move comes from a marker.
+				float mousex = GuiSettings.me().calcPixelToBeat(PointToClient(((Control)sender).PointToScreen(e.Location)).X);
 				setBarPos(mBarBegin, mousex);
 				// Cleared before DoDragDrop, which does not return until the drag ends. Moves
 				// arriving meanwhile then cannot start a second drag.

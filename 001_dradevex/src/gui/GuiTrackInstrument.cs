@@ -73,6 +73,17 @@ namespace dradevex.gui
 				e.Graphics.SmoothingMode = oldsmoothmode;
 			}
 		}
+		protected override void Dispose(bool disposing)
+		{
+			// mBrushRight is a system brush and is not disposed.
+			if (disposing) {
+				mOutlinePen.Dispose();
+				mBrush.Dispose();
+				mTextBrush.Dispose();
+				mTextFont.Dispose();
+			}
+			base.Dispose(disposing);
+		}
 		protected override void OnSizeChanged(EventArgs e)
 		{
 			base.OnSizeChanged(e);

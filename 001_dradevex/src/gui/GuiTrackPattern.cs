@@ -74,6 +74,11 @@ namespace dradevex.gui
 				gpattern = new GuiPattern(prov);
 				this.Controls.Add(gpattern);
 				mPatternTable.Add(gpattern);
+				// Subscribed once per control, so a reused control keeps a single set of handlers.
+				gpattern.DragDrop += new DragEventHandler(OnDragDrop);
+				gpattern.DragOver += new DragEventHandler(OnDragOver);
+				gpattern.DragEnter += new DragEventHandler(OnDragEnter);
+				gpattern.DragLeave += new EventHandler(OnDragLeave);
 			}
 			mReuseStartIdx++;
 			return gpattern;
@@ -88,10 +93,6 @@ namespace dradevex.gui
 			gpattern.setOffsLength(mOffset);
 			mOffset += prov.getLength();
  			gpattern.resize();
-			gpattern.DragDrop += new DragEventHandler(OnDragDrop);
-			gpattern.DragOver += new DragEventHandler(OnDragOver);
-			gpattern.DragEnter += new DragEventHandler(OnDragEnter);
-			gpattern.DragLeave += new EventHandler(OnDragLeave);
 		}
 		public void addPatternEnd() {
 			// Remove left-over controls from our last position to the end of the table.

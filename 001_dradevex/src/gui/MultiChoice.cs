@@ -88,6 +88,7 @@ namespace dradevex.gui
       mc.Text = label;
 
       mc.ShowDialog();
+      mc.Dispose();
 
       return(mc.getSelectedIndex());
     }

@@ -136,7 +136,7 @@ namespace dradevex.gui
 			// Called during construction before InitializeComponent creates the bar, hence the
 			// null check; resizing keeps the bar spanning the client width minus equal margins.
 			if (this.mProgressBar != null)
-				this.mProgressBar.Size = new System.Drawing.Size(this.ClientSize.Width - (2 * mProgressBar.Location.X), 40);
+				this.mProgressBar.Size = new System.Drawing.Size(this.ClientSize.Width - (2 * mProgressBar.Location.X), 20);
 		}
 	}
 }

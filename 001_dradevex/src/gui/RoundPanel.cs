@@ -107,11 +107,13 @@ namespace dradevex.gui
 				DrawHelper.bgFromObject(this,e.Graphics,excluded_regions);
 
 				// draw client area
+				SolidBrush client_brush = new SolidBrush(BackColor);
 				GraphicsEx.fillRoundedRectangle(
 					e.Graphics,
-					new SolidBrush(BackColor),
+					client_brush,
 					new Rectangle(-1,28,ClientRectangle.Width+1,ClientRectangle.Height-28),
 					CLIENT_AREA_RADIUS);
+				client_brush.Dispose();
 			}
 			else DrawHelper.bgFromObject(this,e.Graphics);
 

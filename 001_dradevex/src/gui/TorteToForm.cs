@@ -16,6 +16,7 @@ public class TorteToForm: System.Windows.Forms.Form
 		// form cannot be created.
 		Bitmap bm= new Bitmap(ImageManager.getImageFolder("logo32.png"));
 		Icon icon=  Icon.FromHandle(bm.GetHicon());
+		bm.Dispose();
 		this.Icon = icon;
 	}
 }

@@ -114,6 +114,7 @@ namespace dradevex.gui
 						// tree's background.
 						imageAttr.SetColorKey(Color.FromArgb(0xff, 0xff, 0xff), Color.FromArgb(0xff, 0xff, 0xff));
 						mInternalGraphics2.DrawImage(mInternalBitmap, pts, new Rectangle(0, 0, mInternalBitmap.Width, mInternalBitmap.Height), GraphicsUnit.Pixel, imageAttr);
+						imageAttr.Dispose();
 
 						// One blit to the screen avoids flicker.
 						gOriginal.DrawImage(mInternalBitmap2, 0, 0);

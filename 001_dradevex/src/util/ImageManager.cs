@@ -27,6 +27,8 @@ namespace dradevex.util
     
     private Hashtable mIconTable = new Hashtable();
 
+    private Hashtable mTransparentImageTable = new Hashtable();
+
     public ImageManager()
     {}
     
@@ -54,14 +56,15 @@ namespace dradevex.util
 
     public Image GetTransparentImage(string name)
     {
-      // A cached image is returned as it is; only names not yet cached go through the transparency
-      // step.
-      Image ret = (Image)mImageTable[name];
+      // Transparent images have their own cache, apart from the plain images of GetImage; only
+      // names not yet cached there go through the transparency step.
+      Image ret = (Image)mTransparentImageTable[name];
 
       if(ret!=null)
         return ret;
 
       Bitmap bitmap = GetTransparentBitmap(name);
+      mTransparentImageTable[name] = bitmap;
       return bitmap;
     }
 
@@ -135,6 +138,7 @@ namespace dradevex.util
     private Bitmap LoadBitmap(string name, bool transparent)
     {
       Image img = GetImage(name);
+      if (img == null) return null;
       // Works on a copy, so MakeTransparent leaves the cached image untouched.
       Bitmap bitmap = new Bitmap(img);
       
@@ -159,7 +163,7 @@ namespace dradevex.util
       {
         string ext = Path.GetExtension(fullname);
         ext = ext.ToLower();
-        if(ext!="ico")
+        if(ext!=".ico")
         {
           Image image_tmp = GetImage(name);
           if(image_tmp!=null && image_tmp is Bitmap )
