@@ -65,6 +65,8 @@ namespace dradevex.Tests
 		{
 			Song song = new Song();
 			song.Tracks.destroyAll();
+			GuiComposer.deleteTrackSelected();
+			Assert.Equal(3, song.Engine.getTracks().getElementCount());
 			song.Engine.getTracks().removeElement(0);
 			MusicEngineAccess.me().update();
 			Assert.Equal(2, song.Tracks.getTrackCount());
