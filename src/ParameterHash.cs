@@ -39,17 +39,17 @@ namespace dradevex
 
 		public string GetStringThrow(string name)
 		{
-			string s2 = GetString(name);
-			if (s2 == null)
+			string value = GetString(name);
+			if (value == null)
 				throw new Exception("Property not found \"" + name + "\"");
 
-			return s2;
+			return value;
 		}
 
 		public string GetString(string name, string default_value)
 		{
-			string s2 = (string)this[name];
-			if(s2 == null) return default_value; else return s2;
+			string value = (string)this[name];
+			if(value == null) return default_value; else return value;
 		}
 
 		public bool GetBool(string name, string default_value)

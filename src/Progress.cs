@@ -35,8 +35,7 @@ public virtual unsafe void Dispose()
 // Same ownership rule as the other wrappers: release only when mFree is true, then clear the
 // pointer.
 if (mFree){
-CProgressDlg*		m			= this.mNative;
-void*		null_value	= (m != null) ? 	Module.wo(m, 1)		: null;
+if (this.mNative != null) Module.deleteProgressDlg(this.mNative, 1);
 this.mNative		= null;
 }
 }

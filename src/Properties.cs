@@ -53,8 +53,7 @@ mFree = false;
 // Native memory is released only when this wrapper owns it; the constructor sets mFree false, so
 // borrowed pointers are left alone.
 if (mFree){
-CProperties*		m			= this.mNative;
-void*		null_value	= (m != null) ? 	Module.wm(m, 1)		: null;
+if (this.mNative != null) Module.deleteProperties(this.mNative, 1);
 // Clearing the pointer makes a second Dispose call skip the native release.
 this.mNative		= null;
 }

@@ -6,11 +6,11 @@ public unsafe class Module
 	public static void __crt_dll_initialize() {}
 	public static void __crt_dll_terminate() {}
 
-	public static void* vq(void* native, int flags) { return null; }
-	public static void* vs(void* native, int flags) { return null; }
-	public static void* vu(void* native, int flags) { return null; }
-	public static void* vz(void* native, int flags) { return null; }
-	public static void* we(void* native, int flags) { return null; }
-	public static void* wo(void* native, int flags) { return null; }
-	public static void* wm(void* native, int flags) { return null; }
+	public static void* deletePropertyValidator(void* native, int flags) { return null; }
+	public static void* deletePropertyDescriptor(void* native, int flags) { return null; }
+	public static void* deletePropertyDescriptorCollection(void* native, int flags) { return null; }
+	public static void* deletePatternCollection(void* native, int flags) { return null; }
+	public static void* deleteInstrumentCollection(void* native, int flags) { return null; }
+	public static void* deleteProgressDlg(void* native, int flags) { return null; }
+	public static void* deleteProperties(void* native, int flags) { return null; }
 }

@@ -20,7 +20,7 @@ namespace dradevex.gui
             dradevex.music.NoteProvider pattern = (dradevex.music.NoteProvider)copy.Context;
 
             dradevex.music.NoteProvider new_pattern = pattern.clone();
-            ((dradevex.music.NoteProvider)mTrack).insertNoteProvider(new_pattern, mPattern);
+            mTrack.insertNoteProvider(new_pattern, mPattern);
             // Undo deletes this exact inserted instance, not the copied pattern.
             mInverseCommand = new CCmdDeletePattern(mTrack, new_pattern);
 

@@ -24,8 +24,8 @@ namespace dradevex.gui
 		{
 			// The old value must be read before setProperty, or the inverse would restore the new
 			// value.
-			mInverseCommand = new CCmdSetProperty(mObject, mPropDesc, mObject.getProperty((int) mPropDesc.getId(), false));
-			mObject.setProperty((int) mPropDesc.getId(), mPropValue);
+			mInverseCommand = new CCmdSetProperty(mObject, mPropDesc, mObject.getProperty(mPropDesc.getId(), false));
+			mObject.setProperty(mPropDesc.getId(), mPropValue);
 			MusicEngineAccess.me().update();
 		}
 

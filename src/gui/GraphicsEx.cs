@@ -9,50 +9,50 @@ namespace dradevex.gui
     {
 
         /// <summary>
-        /// Builds four quarter arcs joined by straight edges. The shape is inset from rectE by half
+        /// Builds four quarter arcs joined by straight edges. The shape is inset from outer by half
         /// the pen width plus one pixel, so a wide stroke stays inside the rectangle.
         /// </summary>
-        public static GraphicsPath getRoundedRectanglePath(Rectangle rectE, int radiusE, float pen_widthE)
+        public static GraphicsPath getRoundedRectanglePath(Rectangle outer, int radius, float pen_width)
         {
 
             // Math.Round rounds halves to even. Pen width 3 gives Round(1.5)+1 = 3, and pen width
             // 5 gives Round(2.5)+1 = 3.
-            int half_pen_widthE = (int)Math.Round(pen_widthE / 2.0f)+1;
+            int half_pen_width = (int)Math.Round(pen_width / 2.0f)+1;
 
             // Each corner arc sits in a square whose side is twice the radius.
-            int l2 = radiusE * 2;
+            int diameter = radius * 2;
 
-            Rectangle rect = new Rectangle(rectE.X + half_pen_widthE, rectE.Y + half_pen_widthE, rectE.Width - 2 * half_pen_widthE, rectE.Height - 2*half_pen_widthE);
+            Rectangle rect = new Rectangle(outer.X + half_pen_width, outer.Y + half_pen_width, outer.Width - 2 * half_pen_width, outer.Height - 2*half_pen_width);
 
             GraphicsPath path = new GraphicsPath();
 
             // top left corner
-            Rectangle r = new Rectangle(rect.X, rect.Y, l2, l2);
+            Rectangle r = new Rectangle(rect.X, rect.Y, diameter, diameter);
             path.AddArc(r, 180, 90);
 
             // top line
-            path.AddLine(new Point(rect.X + radiusE, rect.Y), new Point(rect.Right - radiusE, rect.Y));
+            path.AddLine(new Point(rect.X + radius, rect.Y), new Point(rect.Right - radius, rect.Y));
 
             // top right corner
-            r = new Rectangle(rect.Right - l2, rect.Y, l2, l2);
+            r = new Rectangle(rect.Right - diameter, rect.Y, diameter, diameter);
             path.AddArc(r, 270, 90);
 
             // right line
-            path.AddLine(new Point(rect.Right, rect.Y + radiusE), new Point(rect.Right, rect.Bottom - radiusE));
+            path.AddLine(new Point(rect.Right, rect.Y + radius), new Point(rect.Right, rect.Bottom - radius));
 
             // bottom right corner
-            r = new Rectangle(rect.Right - l2, rect.Bottom - l2, l2, l2);
+            r = new Rectangle(rect.Right - diameter, rect.Bottom - diameter, diameter, diameter);
             path.AddArc(r, 0, 90);
 
             // bottom line
-            path.AddLine(new Point(rect.Right - radiusE, rect.Bottom), new Point(rect.X + radiusE, rect.Bottom));
+            path.AddLine(new Point(rect.Right - radius, rect.Bottom), new Point(rect.X + radius, rect.Bottom));
 
             // bottom left corner
-            r = new Rectangle(rect.X, rect.Bottom - l2, l2, l2);
+            r = new Rectangle(rect.X, rect.Bottom - diameter, diameter, diameter);
             path.AddArc(r, 90, 90);
 
             // left line
-            path.AddLine(new Point(rect.X, rect.Bottom - radiusE), new Point(rect.X, rect.Y + radiusE));   
+            path.AddLine(new Point(rect.X, rect.Bottom - radius), new Point(rect.X, rect.Y + radius));   
         
             return path;
         }
@@ -65,12 +65,7 @@ namespace dradevex.gui
             path = getRoundedRectanglePath(rect, radius, pen.Width);
 
 
-            LinearGradientBrush lb;
-            lb = new LinearGradientBrush(path.GetBounds(), Color.Red, Color.Blue, LinearGradientMode.Vertical);
-
-
             gr.DrawPath(pen, path);
-            lb.Dispose();
             path.Dispose();
         }
 

@@ -566,25 +566,25 @@ namespace dradevex.gui
                         case eAlignmentMode.TOP:
                         {
                             double w_ratio     = (double)mInstrumentSelect.Width / (double)(mInstrumentSelect.Width + mPatternSelect.Width);
-                            int w_      = ClientSize.Width - 2 * borderBetween - mInstrumentSelect.Location.X;
-                            mInstrumentSelect.Width     = (int)(w_ * w_ratio);
-                            mPatternSelect.Width        = (int)(w_ * (1-w_ratio));
+                            int width      = ClientSize.Width - 2 * borderBetween - mInstrumentSelect.Location.X;
+                            mInstrumentSelect.Width     = (int)(width * w_ratio);
+                            mPatternSelect.Width        = (int)(width * (1-w_ratio));
 
                             mInstrumentSelect.Location     = new System.Drawing.Point(borderBetween, mInstrumentSelect.Location.Y);
                             mPatternSelect.Location        = new System.Drawing.Point(mInstrumentSelect.Location.X + mInstrumentSelect.Width + borderBetween, mPatternSelect.Location.Y);
                             mTrackContainerRoundPanel.Location= new System.Drawing.Point(borderBetween, mTrackContainerRoundPanel.Location.Y);
-                            mTrackContainerRoundPanel.Size    = new System.Drawing.Size(w_, ClientRectangle.Height - borderBetween - mTrackContainerRoundPanel.Location.Y);                            
+                            mTrackContainerRoundPanel.Size    = new System.Drawing.Size(width, ClientRectangle.Height - borderBetween - mTrackContainerRoundPanel.Location.Y);                            
                         }
                         break;							
                         case eAlignmentMode.LEFT:
                         {
-                            int w_      = 200;
+                            int width      = 200;
                             double h_ratio     = (double)mInstrumentSelect.Height / (double)(mInstrumentSelect.Width + mPatternSelect.Height);
-                            int h_      = ClientSize.Height - 2 * borderBetween - mInstrumentSelect.Location.Y;
-                            mInstrumentSelect.Width     = w_;
-                            mInstrumentSelect.Height    = (int)(h_*h_ratio);
-                            mPatternSelect.Width        = w_;
-                            mPatternSelect.Height       = (int)(h_*(1-h_ratio));
+                            int height      = ClientSize.Height - 2 * borderBetween - mInstrumentSelect.Location.Y;
+                            mInstrumentSelect.Width     = width;
+                            mInstrumentSelect.Height    = (int)(height*h_ratio);
+                            mPatternSelect.Width        = width;
+                            mPatternSelect.Height       = (int)(height*(1-h_ratio));
                             mInstrumentSelect.Location     = new System.Drawing.Point(borderBetween, mInstrumentSelect.Location.Y);
                             mPatternSelect.Location        = new System.Drawing.Point(borderBetween, mInstrumentSelect.Location.Y + mInstrumentSelect.Height + borderBetween);
                             mTrackContainerRoundPanel.Location= new System.Drawing.Point(mInstrumentSelect.Location.X + mInstrumentSelect.Width + borderBetween, mInstrumentSelect.Location.Y);

@@ -35,24 +35,22 @@ namespace dradevex.gui
 			setMEInstrVolume(mVolumeSlider.getVolume());
 		}
 		public int getMEInstrVolume() {
-			int propid = (int)getMEInstrVolumeDescr().getId();
+			int propid = getMEInstrVolumeDescr().getId();
 			string val = getMETrack().getInstrumentVoice().getProperty(propid, false);
 			// The property is stored as text. Convert.ToInt32 throws on non-numeric text and
 			// returns 0 for null.
-			int retval = System.Convert.ToInt32(val);
-			return retval;
+			return System.Convert.ToInt32(val);
 		}
 		public void setMEInstrVolume(int val) {
-			int propid = (int)getMEInstrVolumeDescr().getId();
+			int propid = getMEInstrVolumeDescr().getId();
 			getMETrack().getInstrumentVoice().setProperty(propid, val.ToString());
 		}
 		private dradevex.music.PropertyDescriptor getMEInstrVolumeDescr() {
 			dradevex.music.PropertyDescriptorCollection plist = getMETrack().getInstrumentVoice().getPropertyList();
-			dradevex.music.PropertyDescriptor pdescr = plist.findPropertyDescriptor("Volume");
-			return pdescr;
+			return plist.findPropertyDescriptor("Volume");
 		}
 		public bool getMEInstrMute() {
-			int propid = (int)getMEInstrMuteDescr().getId();
+			int propid = getMEInstrMuteDescr().getId();
 			string val = getMETrack().getInstrumentVoice().getProperty(propid, false);
 			int ival = System.Convert.ToInt32(val);
 			// Only the value 1 counts as muted; any other number reads as not muted.
@@ -60,17 +58,15 @@ namespace dradevex.gui
 		}
 		public void setMEInstrMute(bool val) {
 			int ival = val ? 1 : 0;
-			int propid = (int)getMEInstrMuteDescr().getId();
+			int propid = getMEInstrMuteDescr().getId();
 			getMETrack().getInstrumentVoice().setProperty(propid, ival==1 ? "1" : "0");
 		}
 		private dradevex.music.PropertyDescriptor getMEInstrMuteDescr() {
 			dradevex.music.PropertyDescriptorCollection plist = getMETrack().getInstrumentVoice().getPropertyList();
-			dradevex.music.PropertyDescriptor pdescr = plist.findPropertyDescriptor("Mute");
-			return pdescr;
+			return plist.findPropertyDescriptor("Mute");
 		}
 		private dradevex.music.Track getMETrack() {
-			dradevex.music.Track metrack = mGuiTrackInstrument.getGuiTrack().getMusicEngineTrack();
-			return metrack;
+			return mGuiTrackInstrument.getGuiTrack().getMusicEngineTrack();
 		}
 		private void setMute(bool mute) {
 			if (mute==true) {
@@ -79,7 +75,7 @@ namespace dradevex.gui
 			else {
 				Image = dradevex.util.ImageManager.me().GetImage("speaker.png");
 			}
-			setMEInstrMute(mute ? true : false);
+			setMEInstrMute(mute);
 		}
 		private bool getMute() {
 			return getMEInstrMute();
@@ -93,7 +89,7 @@ namespace dradevex.gui
 				mVolumeSlider.Location = PointToScreen(new System.Drawing.Point(0, 0));
 			}
 			if (e.Button == MouseButtons.Left) {
-				setMute(!getMute() ? true : false);
+				setMute(!getMute());
 			}
 		}
 	}

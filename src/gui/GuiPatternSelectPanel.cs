@@ -32,7 +32,7 @@ namespace dradevex.gui
 			this.ContextMenu = PanelTreeViewContextMenu.me();
 		}
 
-		private void onTreeItemHower(object sender, MouseEventArgs e)
+		private void onTreeItemHover(object sender, MouseEventArgs e)
 		{
 			Console.WriteLine("Hower....");
 		}
@@ -157,12 +157,10 @@ namespace dradevex.gui
 
 		private NoteProvider getSelectedPattern(PatternTreeNode node)
 		{
-			Pattern pattern = (Pattern) node.getPattern();
+			Pattern pattern = node.getPattern();
 			// Each call creates a new instance from the pattern, so every drag or insert gets its
 			// own copy.
-			NoteProvider nodePattern = (NoteProvider) pattern.create();
-
-			return nodePattern;
+			return pattern.create();
 		}
 
 		private void radioAlphabetic_CheckedChanged(object sender, EventArgs e)

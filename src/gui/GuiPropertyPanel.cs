@@ -91,8 +91,7 @@ namespace dradevex.gui
 			
 			// An empty array lets init build only the buttons and window settings, keeping the
 			// single grid above as the resize target.
-			ObjectTitlePair_t[] parooObj = new ObjectTitlePair_t[0];
-			init(parooObj);
+			init(new ObjectTitlePair_t[0]);
 
 			// Runs after init, because alignElements returns early while the buttons do not exist
 			// yet.
@@ -133,11 +132,11 @@ namespace dradevex.gui
     
 		// GuiProperties will nach bestimmten Variablen fragen -> Abhängig vom Object muss
         // evt. ein String ersetzt werden.
-		private static string getVariableByName(object ctx, string nameE)
+		private static string getVariableByName(object ctx, string variable_name)
 		{	
             dradevex.music.Object obj = (dradevex.music.Object)ctx;
 			// Names are matched in lower case, so "ID" and "id" both give the object id.
-			string name = nameE.ToLower();
+			string name = variable_name.ToLower();
 			
 			if(name == "id") return Convert.ToString(obj.getId());
 			else return obj.getPropertyS(name);

@@ -93,7 +93,7 @@ namespace dradevex.gui
 			// A beat spans one grid cell plus its gap for each grid per bar. Example: width 20,
 			// gap 2, 4 grids per bar gives 88 px per beat, so px 176 is 2 beats.
 			float one_block = (float)block_plus_grid_width * (float)getGridsPerBar();
-			float beats =  (float)px / one_block;
+			float beats =  px / one_block;
 			return beats;
 		}
 
@@ -131,11 +131,11 @@ namespace dradevex.gui
 		{
 			float w			= me().getGridWidth();
 			float wSpace	= me().getGridSpaceWidth();
-			float length2	= this.roundLength(length);
+			float cells	= this.roundLength(length);
 										
 			// n grid cells with n-1 gaps between them, so the last gap is left out. Example: width
 			// 20, gap 2, 5 cells gives 22*5-2 = 108 px.
-			return (int)((w+wSpace)*length2 - wSpace);
+			return (int)((w+wSpace)*cells - wSpace);
 		}
 
 	}

@@ -79,7 +79,7 @@ namespace dradevex.gui
 		public Image getIcon(){return getIcon("default");}
 		public Image getIcon(string style_name)
 		{
-			GuiStyle gs = this.getStyle(style_name.ToLower());
+			GuiStyle gs = this.getStyle(style_name);
 			// An unknown style name falls back to "default".
 			if (gs == null) gs = this.getStyle("default");
 

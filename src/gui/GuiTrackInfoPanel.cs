@@ -67,9 +67,9 @@ namespace dradevex.gui
 		private void setBarPos(GuiTrackInfoBar infobar, float beats)
 		{
 			// Take into account gridsize.
-			int a = (int)((beats+0.125F) * 4);
-			float b = GuiSettings.me().getGridsPerBar();
-			float wert = a/b;
+			int grid_steps = (int)((beats+0.125F) * 4);
+			float grids_per_bar = GuiSettings.me().getGridsPerBar();
+			float wert = grid_steps/grids_per_bar;
 			if (infobar == mBarBegin) {
 				// The begin marker always stays at least a quarter beat before the end marker, and
 				// the end marker at least a quarter beat after the begin.

@@ -120,7 +120,7 @@ namespace dradevex.gui
 		/// </summary>
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
-			(new GuiContextMenu(this)).Show((Control)this, new Point(e.X, e.Y));
+			(new GuiContextMenu(this)).Show(this, new Point(e.X, e.Y));
 		}
 		public void setInstrument(InstrumentMoniker instrument)
 		{

@@ -16,7 +16,7 @@ namespace dradevex.gui
 			Paint += new PaintEventHandler(Panel_Paint);
 		}
 		private void Panel_Paint(object sender, PaintEventArgs e) {
-			DrawHelper.bgFromObject(this, e.Graphics as Graphics);
+			DrawHelper.bgFromObject(this, e.Graphics);
 		}
 		public GuiTrackInstrumentsContainer()
 		{

@@ -156,14 +156,14 @@ namespace dradevex.gui
 			// Get beat under mouse.
 			float beat = GuiSettings.me().calcPixelToBeat(mousex);
  			int newbar_x = 0;
-			Track mestack = mParent.getMusicEngineTrack();
+			Track metrack = mParent.getMusicEngineTrack();
 			// Returns NULL for end-possition of the track.
-			NoteProvider provaftermouse = mestack.getNoteProviderFromPos(beat);
+			NoteProvider provaftermouse = metrack.getNoteProviderFromPos(beat);
 			NoteProvider provbehindmouse = null;
 			// Get pattern BEHIND this position.
 			if (provaftermouse != null) {
-				mestack.moveToNoteProvider(provaftermouse);
-				provbehindmouse = mestack.getNextNoteProvider();
+				metrack.moveToNoteProvider(provaftermouse);
+				provbehindmouse = metrack.getNextNoteProvider();
 			}
 			// Set pattern position depending on move-state (MOVE or PAUSE).
 			if (GuiPattern.MoveType_t.PAUSE == mMoveState) {
@@ -211,7 +211,7 @@ namespace dradevex.gui
 				// getOffset returns -1 past the end of the table; in that case there is no pattern
 				// behind the drop point.
 				if (stepbehindbeat>=0) {
-					mNoteProvBehind = mestack.getNoteProviderFromPos(stepbehindbeat);
+					mNoteProvBehind = metrack.getNoteProviderFromPos(stepbehindbeat);
 				}
 				else {
 					mNoteProvBehind = null;

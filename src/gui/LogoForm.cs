@@ -64,14 +64,14 @@ namespace dradevex.gui
                 mContainer.Location = new Point(0, mPanel.Height);
                 mContainer.Size = new Size(base.ClientSize.Width, base.ClientSize.Height - mPanel.Height);
                 // Only the banner is anchored; adjustSize resizes the container instead.
-                mPanel.Anchor = (AnchorStyles)( AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Right );
+                mPanel.Anchor = AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Right;
             }
             else if(align==eAlign.LEFT)
             {
                 mPanel.Size = new Size(mLogobox.Image.Size.Width, base.ClientSize.Height);
                 mContainer.Location = new Point(mPanel.Width, 0);
                 mContainer.Size = new Size(base.ClientSize.Width - mPanel.Width, base.ClientSize.Height);
-                mPanel.Anchor = (AnchorStyles)( AnchorStyles.Bottom |  AnchorStyles.Left | AnchorStyles.Top );
+                mPanel.Anchor = AnchorStyles.Bottom |  AnchorStyles.Left | AnchorStyles.Top;
             }
            
            

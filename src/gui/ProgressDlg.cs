@@ -9,7 +9,7 @@ namespace dradevex.gui
 		private System.Windows.Forms.ProgressBar mProgressBar;
 		private System.Windows.Forms.Label mText1;
 
-		public ProgressDlg() : base((System.Drawing.Image)null, LogoForm.eAlign.LEFT)
+		public ProgressDlg() : base(null, LogoForm.eAlign.LEFT)
 		{
 			InitializeComponent();
 		}

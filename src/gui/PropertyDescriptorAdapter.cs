@@ -62,7 +62,7 @@ namespace dradevex.gui
 
 		public override object GetValue(object component)
 		{
-			return mObject.getProperty((int) mPropDesc.getId(), false);
+			return mObject.getProperty(mPropDesc.getId(), false);
 		}
 
 		public override void SetValue(object component, object value)
@@ -118,10 +118,10 @@ namespace dradevex.gui
 			// allowed values.
 			mConverter = base.Converter;
 
-			PropertyValidator validator = (PropertyValidator) desc.getValidator();
+			PropertyValidator validator = desc.getValidator();
 			if (validator != null)
 			{
-				ArrayList values = (ArrayList) validator.getAllowedValues();
+				ArrayList values = validator.getAllowedValues();
 				// An empty list leaves free text editing; a non-empty list restricts the editor to
 				// those choices.
 				if (values != null && values.Count > 0)

@@ -67,13 +67,6 @@ namespace dradevex.gui
 		// draw caption of panel
 		private void drawCaption(Graphics gr,Rectangle rect)
 		{
-			// initialize text material
-			string draw_text = Text;
-			Point p_text = new Point();
-			p_text.X = 0;
-			p_text.Y = 0;
-
-	
 			int r = CAPTION_RADIUS;
 			// The radius is capped at half the height; e.g. a 16-pixel-high rect gets radius 8
 			// instead of 10 so the corners do not overlap.
@@ -81,7 +74,7 @@ namespace dradevex.gui
 				r=rect.Height/2;
 			
 			GraphicsEx.fillRoundedRectangle(gr,Brushes.Black,rect,r);
-			gr.DrawString(draw_text, mCaptionFont, Brushes.White, new Point(10,4));
+			gr.DrawString(Text, mCaptionFont, Brushes.White, new Point(10,4));
 		}
 
 		protected override void OnPaintBackground(PaintEventArgs e)

@@ -19,8 +19,7 @@ mFree = false;
 public virtual unsafe void Dispose()
 {
 if (mFree){
-CPropertyValidator*		m			= this.mNative;
-void*		null_value	= (m != null) ? 	Module.vq(m, 1)		: null;
+if (this.mNative != null) Module.deletePropertyValidator(this.mNative, 1);
 // Setting the pointer to null makes repeated Dispose calls harmless.
 this.mNative		= null;
 }
@@ -37,8 +36,7 @@ mFree = false;
 public virtual unsafe void Dispose()
 {
 if (mFree){
-CPropertyDescriptor*		m			= this.mNative;
-void*		null_value	= (m != null) ? 	Module.vs(m, 1)		: null;
+if (this.mNative != null) Module.deletePropertyDescriptor(this.mNative, 1);
 this.mNative		= null;
 }
 }
@@ -54,8 +52,7 @@ mFree = false;
 public virtual unsafe void Dispose()
 {
 if (mFree){
-CPropertyDescriptorCollection*		m			= this.mNative;
-void*		null_value	= (m != null) ? 	Module.vu(m, 1)		: null;
+if (this.mNative != null) Module.deletePropertyDescriptorCollection(this.mNative, 1);
 this.mNative		= null;
 }
 }
@@ -75,7 +72,7 @@ public partial class NoteProvider : Object{
 /// be set.
 /// </summary>
 public unsafe INoteProvider* mNative;
-public unsafe boost.be* mNativeShared;
+public unsafe boost.shared_ptr* mNativeShared;
 }
 public partial class NoteCollection : NoteProvider{
 /// <summary>
@@ -101,8 +98,7 @@ public virtual unsafe void Dispose()
 {
 // Collections created with mFree false belong to the native engine and are not freed here.
 if (mFree){
-CPatternCollection*		m			= this.mNative;
-void*		null_value	= (m != null) ? 	Module.vz(m, 1)		: null;
+if (this.mNative != null) Module.deletePatternCollection(this.mNative, 1);
 this.mNative		= null;
 }
 }
@@ -122,8 +118,7 @@ mFree = false;
 public virtual unsafe void Dispose()
 {
 if (mFree){
-CInstrumentCollection*		m			= this.mNative;
-void*		null_value	= (m != null) ? 	Module.we(m, 1)		: null;
+if (this.mNative != null) Module.deleteInstrumentCollection(this.mNative, 1);
 this.mNative		= null;
 }
 }

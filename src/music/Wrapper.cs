@@ -48,7 +48,7 @@ public unsafe struct CMusicEngine{
 } // dradevex.music
 
 namespace boost{
-public unsafe struct be{
+public unsafe struct shared_ptr{
 }
 } // boost
 

@@ -97,9 +97,9 @@ namespace dradevex.util
         {
           Color pixel = new_image.GetPixel(col, row);
           // Plain average of the three channels, e.g. (200,100,0) gives 100. Alpha is kept.
-          int gray = ((int)pixel.R + (int)pixel.G + (int)pixel.B)/3;
+          int gray = (pixel.R + pixel.G + pixel.B)/3;
 
-          new_image.SetPixel(col, row, Color.FromArgb((int)pixel.A, gray, gray, gray) );
+          new_image.SetPixel(col, row, Color.FromArgb(pixel.A, gray, gray, gray) );
         }
       return new_image;
     }
