@@ -65,7 +65,7 @@ namespace dradevex
         int mask = 1 << j;
         if( ( drive_bitfield & mask ) != 0 )
         {
-          char drive_letter = (char)((int)'A' + j);
+          char drive_letter = (char)('A' + j);
           ret_str+=drive_letter;
         }
         mask <<= 1;

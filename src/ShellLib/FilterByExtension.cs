@@ -29,7 +29,7 @@ namespace ShellLib
             // Only the folder attribute is requested. Folders are always shown so the user can
             // still navigate into them.
             uint flags = (uint)ShellLib.ShellApi.SFGAO.FOLDER;
-            int hr = sh_folder.GetAttributesOf((uint)1, pidl_item2, ref flags);
+            int hr = sh_folder.GetAttributesOf(1, pidl_item2, ref flags);
             if ((flags & (uint)ShellLib.ShellApi.SFGAO.FOLDER) == (uint)ShellLib.ShellApi.SFGAO.FOLDER)
                 return (int)ShellLib.ShellApi.HResults.S_OK;
             
