@@ -57,9 +57,8 @@ namespace dradevex.gui
 			return (ival==1);
 		}
 		public void setMEInstrMute(bool val) {
-			int ival = val ? 1 : 0;
 			int propid = getMEInstrMuteDescr().getId();
-			getMETrack().getInstrumentVoice().setProperty(propid, ival==1 ? "1" : "0");
+			getMETrack().getInstrumentVoice().setProperty(propid, val ? "1" : "0");
 		}
 		private dradevex.music.PropertyDescriptor getMEInstrMuteDescr() {
 			dradevex.music.PropertyDescriptorCollection plist = getMETrack().getInstrumentVoice().getPropertyList();
